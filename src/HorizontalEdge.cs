@@ -1,0 +1,7 @@
+public enum HorizontalEdge
+{
+    NotModified,
+    Left,
+    Middle,
+    Right
+}

@@ -1,0 +1,8 @@
+public enum TutorialType
+{
+    PopCorrect,
+    PopIncorrect,
+    Awards,
+    FlyOut,
+    Memory
+}

@@ -1,0 +1,7 @@
+public enum VerticalEdge
+{
+    NotModified,
+    Top,
+    Middle,
+    Bottom
+}
