@@ -63,7 +63,7 @@ public static class Player
 	}
 
 	// What is visible: active objects in the camera's view, with an enabled renderer that shows a
-	// sprite or a text, not shrunk to nothing nor faded out.
+	// sprite or a text, not shrunk to nothing nor faded out (under 1% opaque).
 	public static string Look()
 	{
 		var lines = new List<string>();
@@ -88,7 +88,7 @@ public static class Player
 		var text = go.GetComponent<TextMesh>();
 		if (!go.activeInHierarchy || renderer == null || !renderer.enabled || go.transform.lossyScale.x == 0)
 			return false;
-		if (sprite != null ? sprite.sprite == null || sprite.color.a <= 0 : text == null || text.text == "" || text.color.a <= 0)
+		if (sprite != null ? sprite.sprite == null || sprite.color.a < 0.01f : text == null || text.text == "" || text.color.a < 0.01f)
 			return false;
 		var camera = Camera.main;
 		var size = sprite != null ? sprite.sprite.bounds.size * Math.Abs(go.transform.lossyScale.x) : Vector3.zero;

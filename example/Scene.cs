@@ -34,8 +34,9 @@ public static class Scene
 		screens.pauseScreen = Pause();
 		screens.tutorialScreen = Tutorial();
 
-		return new[] { camera, sky, clouds, duck, screens.splash, screens.homeScreen, screens.levelsScreen,
-			screens.gameScreen, screens.successScreen, screens.failureScreen, screens.aboutScreen, screens.pauseScreen, screens.tutorialScreen };
+		// the camera last: the screens awake and start before ScreenController hides them
+		return new[] { sky, clouds, duck, screens.splash, screens.homeScreen, screens.levelsScreen, screens.gameScreen,
+			screens.successScreen, screens.failureScreen, screens.aboutScreen, screens.pauseScreen, screens.tutorialScreen, camera };
 	}
 
 	static GameObject Home()

@@ -50,14 +50,27 @@ public class Game
 		return Do("click levels/pads/pad" + level, "wait 3.5");
 	}
 
-	// Closes a tutorial, then pops the visible balloons whose answers are correct (or incorrect)
-	public string Answer(bool correct = true)
+	// Closes a tutorial, then pops the visible balloons that a player who is right (or wrong) pops: the
+	// correct answers, or under the dark sky the incorrect ones
+	public string Answer(bool right = true)
 	{
 		if (Player.Look().Contains("tutorial/hint"))
 			Do("click tutorial/hint", "wait 0.5");
+		bool correct = right != Player.Look().Contains("[sky-dark]");
 		foreach (Match balloon in Regex.Matches(Player.Look(), @"^game/balloon\d(?= \[)", RegexOptions.Multiline))
 			if (Get<BalloonController>(balloon.Value).answer.correct == correct)
 				Do("click " + balloon.Value);
-		return Do("wait 1.2");
+		return Do("look");
+	}
+
+	// Answers the next questions right, a question a second
+	public string Play(int questions)
+	{
+		for (int i = 0; i < questions; i++)
+		{
+			Answer();
+			Do("wait 1.2");
+		}
+		return Do("look");
 	}
 }

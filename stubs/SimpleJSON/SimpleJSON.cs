@@ -161,7 +161,7 @@ namespace SimpleJSON
 
 		public override string ToString()
 		{
-			return "{" + string.Join(",", items.Select(item => new JSONNode(item.Key) + ":" + item.Value)) + "}";
+			return "{" + string.Join(",", items.Select(item => new JSONNode(item.Key).ToString() + ":" + item.Value.ToString())) + "}";
 		}
 	}
 
