@@ -13,6 +13,10 @@ public class Game
 
 	public Game(string prefs = null, float aspect = 16f / 9f, string link = null)
 	{
+		// as a new process of the game has them
+		LevelManager.levels.Clear();
+		LevelManager.GotoLevel(0);
+		MissionManager.missions.Clear();
 		PlayerPrefs.path = prefs ?? NewPrefs();
 		com.unity3d.player.UnityPlayer.currentActivity.intentData = link;
 		Engine.Output = log;
