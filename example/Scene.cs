@@ -128,7 +128,6 @@ public static class Scene
 		progressController.greenSprite = new Sprite("dot-green");
 		progressController.orangeSprite = new Sprite("dot-orange");
 		progressController.medalSprite = new Sprite("medal");
-		progressController.cupSprite = new Sprite("cup");
 
 		var explosion = Make("explosion", null, 0, 0, null);
 		explosion.AddComponent<SpriteRenderer>();

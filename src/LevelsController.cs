@@ -7,7 +7,7 @@ public class LevelsController : MonoBehaviour
 	const int PadsPerRow = 4;
 	const float PadWidth = 3.2f;
 	const float PadHeight = 2.8f;
-	// Pixels the mouse goes along a swipe
+	// A swipe goes at least so many pixels
 	const float SwipeDistance = 50f;
 
 	public GameObject backObject;

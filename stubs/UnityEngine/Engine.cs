@@ -122,7 +122,7 @@ namespace UnityEngine
 			Frame();
 		}
 
-		public static IEnumerable<GameObject> Hierarchy(GameObject root)
+		static IEnumerable<GameObject> Hierarchy(GameObject root)
 		{
 			yield return root;
 			foreach (var child in root.transform.children.ToArray())
