@@ -163,6 +163,8 @@ public static class Scene
 		var transition = success.AddComponent<SuccessTransition>();
 		transition.appearSound = new AudioClip("success");
 		var awards = transition.awardsObject = Part("awards", success, 0, 1.5f, null);
+		// the buttons come after the game screen's hide (2.4 s), as the failure's face brings them
+		awards.GetComponent<ScaleTransition>().showTime = 1.7f;
 		controller.awardsObjects[0] = Make("flawless", awards, -3, 0, "award-flawless");
 		controller.awardsObjects[1] = Make("ontime", awards, 0, 0, "award-ontime");
 		controller.awardsObjects[2] = Make("domination", awards, 3, 0, "award-domination");
@@ -233,10 +235,13 @@ public static class Scene
 		return go;
 	}
 
-	// A screen's part, which grows in and shrinks out
+	// A screen's part, which grows in and shrinks out: hidden until its screen's transition shows it, but
+	// on home, which the loading shows without its transition
 	static GameObject Part(string name, GameObject parent, float x, float y, string sprite, float width = 100, float height = 100)
 	{
 		var go = Make(name, parent, x, y, sprite, width, height);
+		if (parent.name != "home")
+			go.transform.localScale = Vector3.zero;
 		var transition = go.AddComponent<ScaleTransition>();
 		transition.showTime = transition.hideTime = 0.3f;
 		return go;

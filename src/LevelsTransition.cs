@@ -27,10 +27,17 @@ public class LevelsTransition : BaseTransition
 	private void ShowScreen()
 	{
 		gameObject.SetActive(true);
-
+		StartCoroutine("ShowScreenCoroutine");
+	}
+	
+	// in transition until the parts have grown in: a second click on home's Play is refused
+	private IEnumerator ShowScreenCoroutine()
+	{
 		backTransition.Show();
 		padsTransition.Show();
 		pagerTransition.Show();
+		
+		yield return new WaitForSeconds(showTime);
 		
 		inTransition = false;
 	}

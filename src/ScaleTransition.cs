@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Transition of a screen's part (a button, a tree, a pad...): it grows in and shrinks out
+// Transition of a screen's part (a button, a tree, a pad...): it grows in to its full size and shrinks out
 public class ScaleTransition : BaseTransition
 {
 	private enum State
@@ -12,12 +12,6 @@ public class ScaleTransition : BaseTransition
 
 	private State state = State.Idle;
 	private float elapsedTime = 0;
-	private Vector3 scale;
-
-	private void Awake()
-	{
-		scale = transform.localScale;
-	}
 
 	private void Update()
 	{
@@ -26,7 +20,7 @@ public class ScaleTransition : BaseTransition
 
 		elapsedTime += Time.deltaTime;
 		float t = Mathf.Min(elapsedTime / (state == State.In ? showTime : hideTime), 1);
-		transform.localScale = scale * (state == State.In ? t : 1 - t);
+		transform.localScale = Vector3.one * (state == State.In ? t : 1 - t);
 
 		if (t >= 1)
 		{

@@ -186,12 +186,18 @@ public class ScreenController : MonoBehaviour
 	
 	private void ShowLevel(int levelIndex)
 	{
+		if (screenStack.Peek().GetComponent<BaseTransition>().inTransition)
+			return;
+		
 		LevelManager.GotoLevel(levelIndex);
 		ShowGame(false);
 	}
 	
 	private void ShowNext()
 	{
+		if (screenStack.Peek().GetComponent<BaseTransition>().inTransition)
+			return;
+		
 		if (LevelManager.GotoNextLevel())
 			ShowGame(true);
 		else

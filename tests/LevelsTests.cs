@@ -30,9 +30,12 @@ public class LevelsTests
 		Assert.Contains("levels/pads/pad1 ", game.Do("swipe right"));
 
 		Assert.Contains("home/play", game.Do("click levels/back", "wait 1"));
-		look = game.Do("click home/play", "wait 1", "click levels/pads/pad1", "wait 1");
+		MissionManager.missions[LevelManager.levels[1].levelId].unlocked = true;
+		look = game.Do("click home/play", "wait 1", "click levels/pads/pad2", "click levels/pads/pad1", "wait 0.5");
+		Assert.Equal(1, LevelManager.GetCurrentLevelIndex());
 		Assert.DoesNotContain("levels/", look);
-		Assert.Contains("game/left-tree", look);
+		Assert.DoesNotContain("game/left-tree", look);
+		Assert.Contains("game/left-tree", game.Do("wait 0.6"));
 	}
 }
 

@@ -121,6 +121,14 @@ public class PlayTests
 		Assert.False(MissionManager.missions[LevelManager.levels[1].levelId].unlocked);
 	}
 
+	// A button clicked twice as soon as it shows, and again each half second, until the game has shown
+	static string ClickPromptly(Game game, string button)
+	{
+		for (int i = 0; i < 12; i++)
+			game.Do("click " + button, "click " + button, "wait 0.5");
+		return game.Do("look");
+	}
+
 	[Fact]
 	public void SuccessScreenGoesToTheNextLevelReplaysOrShowsTheLevels()
 	{
@@ -128,9 +136,9 @@ public class PlayTests
 		game.Open(1);
 		game.Play(4);
 
-		Assert.Contains("game/question/text \"4 + 3\"", game.Do("wait 3", "click success/next", "wait 4"));
+		Assert.Contains("game/question/text \"4 + 3\"", ClickPromptly(game, "success/next"));
 		game.Play(4);
-		Assert.Contains("game/question/text \"4 + 3\"", game.Do("wait 3", "click success/replay", "wait 4"));
+		Assert.Contains("game/question/text \"4 + 3\"", ClickPromptly(game, "success/replay"));
 		game.Play(4);
 		Assert.Contains("levels/pads/pad3 [levelpad]", game.Do("wait 3", "click success/menu", "wait 1"));
 	}

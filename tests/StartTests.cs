@@ -22,7 +22,7 @@ public class StartTests
 	[Fact]
 	public void PlayShowsTheLevels()
 	{
-		var look = new Game().Do("click home/play", "wait 1");
+		var look = new Game().Do("click home/play", "click home/play", "wait 1");
 
 		Assert.Contains("levels/pads/pad1 [levelpad]", look);
 		Assert.DoesNotContain("home/play", look);
