@@ -45,8 +45,8 @@ public static class Scene
 		var controller = home.AddComponent<HomeController>();
 		var transition = home.AddComponent<HomeTransition>();
 		controller.playObject = transition.playObject = Button("play", home, 0, -1);
-		controller.aboutObject = transition.aboutObject = Button("about", home, 7, -4);
-		var mute = controller.muteObject = transition.muteObject = Button("mute", home, -7, -4);
+		controller.aboutObject = transition.aboutObject = Edge(Button("about", home, 7, -4), VerticalEdge.Bottom, HorizontalEdge.Right);
+		var mute = controller.muteObject = transition.muteObject = Edge(Button("mute", home, -7, -4), VerticalEdge.Bottom, HorizontalEdge.Left);
 		mute.GetComponent<ButtonController>().iconObject = Make("icon", mute, 0, 0, "sound-on");
 		var muteController = mute.AddComponent<MuteController>();
 		muteController.enabledSprite = new Sprite("sound-on");
@@ -59,7 +59,7 @@ public static class Scene
 		var levels = Make("levels");
 		var controller = levels.AddComponent<LevelsController>();
 		var transition = levels.AddComponent<LevelsTransition>();
-		controller.backObject = transition.backObject = Button("back", levels, -7.5f, 4);
+		controller.backObject = transition.backObject = Edge(Button("back", levels, -7.5f, 4), VerticalEdge.Top, HorizontalEdge.Left);
 		controller.padsObject = transition.padsObject = Part("pads", levels, 0, 0.5f, null);
 		var pager = controller.pagerObject = transition.pagerObject = Part("pager", levels, 0, -3.8f, null);
 		var pagerController = pager.AddComponent<PagerController>();
@@ -105,17 +105,17 @@ public static class Scene
 			rabbitController.angrySprite = new Sprite("rabbit-angry");
 			controller.rabbitsObjects[i] = rabbit;
 		}
-		var owl = controller.owlObject = Make("owl", game, -7, 1.5f, null);
+		var leftTree = transition.leftTreeObject = Edge(Part("left-tree", game, -7.4f, -1, "tree", 300, 600), VerticalEdge.NotModified, HorizontalEdge.Left);
+		var rightTree = transition.rightTreeObject = Edge(Part("right-tree", game, 7.4f, -1, "tree", 300, 600), VerticalEdge.NotModified, HorizontalEdge.Right);
+		// the owl and the woodpecker sit in the trees, and move with them to the screen's edges
+		var owl = controller.owlObject = Make("owl", leftTree, 0.4f, 2.5f, null);
 		owl.AddComponent<SpriteRenderer>();
 		var owlController = owl.AddComponent<OwlController>();
 		owlController.happySprite = new Sprite("owl-happy");
 		owlController.angrySprite = new Sprite("owl-angry");
-		var woodpecker = controller.woodpeckerObject = Make("woodpecker", game, 7.2f, 0.5f, "woodpecker");
+		var woodpecker = controller.woodpeckerObject = Make("woodpecker", rightTree, -0.2f, 1.5f, "woodpecker");
 		woodpecker.AddComponent<WoodpeckerController>();
 		woodpecker.AddComponent<AudioSource>().clip = new AudioClip("knock");
-
-		transition.leftTreeObject = Edge(Part("left-tree", game, -7.4f, -1, "tree", 300, 600), VerticalEdge.NotModified, HorizontalEdge.Left);
-		transition.rightTreeObject = Edge(Part("right-tree", game, 7.4f, -1, "tree", 300, 600), VerticalEdge.NotModified, HorizontalEdge.Right);
 		controller.pauseObject = transition.pauseObject = Edge(Button("pause", game, 8.3f, 4.4f), VerticalEdge.Top, HorizontalEdge.Right);
 		var question = controller.questionObject = transition.questionObject = Part("question", game, 0, 3.6f, "question-pad");
 		question.AddComponent<QuestionController>().textObject = Text("text", question, 0, 0);
@@ -193,11 +193,11 @@ public static class Scene
 		var about = Make("about");
 		var controller = about.AddComponent<AboutController>();
 		var transition = about.AddComponent<AboutTransition>();
-		controller.backObject = transition.backObject = Button("back", about, -7.5f, 4);
+		controller.backObject = transition.backObject = Edge(Button("back", about, -7.5f, 4), VerticalEdge.Top, HorizontalEdge.Left);
 		controller.tvObject = transition.tvObject = Part("tv", about, -4, 1, "tv");
 		controller.kinectObject = transition.kinectObject = Part("kinect", about, 0, 1, "kinect");
 		controller.padObject = transition.padObject = Part("pad", about, 4, 1, "pad");
-		controller.nextObject = transition.nextObject = Button("next", about, 7.5f, -4);
+		controller.nextObject = transition.nextObject = Edge(Button("next", about, 7.5f, -4), VerticalEdge.Bottom, HorizontalEdge.Right);
 		controller.textObject = Text("text", about, 0, -2);
 		controller.textObject.GetComponent<TextMesh>().text = "Theon: math games for children, on phones, tablets and Kinect";
 		return about;

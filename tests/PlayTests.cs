@@ -26,13 +26,13 @@ public class PlayTests
 		var question = Regex.Match(look, @"game/question/text "".*""").Value;
 		look = game.Answer();
 		Assert.Matches(@"game/rabbit-(left|right) \[rabbit-happy\]", look);
-		Assert.Contains("game/owl [owl-happy]", look);
+		Assert.Contains("game/left-tree/owl [owl-happy]", look);
 		look = game.Do("wait 1.2");
 		Assert.DoesNotContain(question, look);
 		Assert.Equal(1, Count(look, @"\[dot-green\]"));
 
 		look = game.Answer(false);
-		Assert.Contains("game/owl [owl-angry]", look);
+		Assert.Contains("game/left-tree/owl [owl-angry]", look);
 		Assert.Equal(0, Count(game.Do("wait 0.5"), @"^game/balloon\d \["));
 		Assert.Equal(1, Count(game.Do("wait 0.7"), @"\[dot-green\]"));
 	}
@@ -46,7 +46,7 @@ public class PlayTests
 		var look = game.Play(2);
 		Assert.Contains("tutorial/hint [hint-PopIncorrect]", look);
 		Assert.Contains("sky [sky-dark]", game.Do("key escape"));
-		Assert.Contains("game/owl [owl-happy]", game.Answer());
+		Assert.Contains("game/left-tree/owl [owl-happy]", game.Answer());
 		Assert.Contains("sky [sky-light]", game.Do("wait 1.2"));
 	}
 
@@ -79,7 +79,7 @@ public class PlayTests
 		Assert.Contains("sound: wind", game.log.ToString());
 		var look = game.Do("wait 8");
 		Assert.Equal(0, Count(look, @"^game/balloon\d \["));
-		Assert.Contains("game/owl [owl-angry]", look);
+		Assert.Contains("game/left-tree/owl [owl-angry]", look);
 		Assert.False(MissionManager.missions[LevelManager.levels[3].levelId].flawless);
 	}
 

@@ -24,11 +24,15 @@ public class SceneryTests
 	public void OnAnIpadScreenObjectsKeepToTheEdgesAndBalloonsStandCloser()
 	{
 		var game = new Game(aspect: 4f / 3f);
+		game.Do("click home/about", "wait 1", "click about/next");
+		Assert.Contains("open url: ", game.log.ToString());
+		game.Do("key escape", "wait 1");
 		game.Open(6);
 		var look = game.Do("wait 1");
 
 		Assert.Contains("game/left-tree [tree] (-5.2, -1.0)", look);
 		Assert.Contains("game/right-tree [tree] (5.2, -1.0)", look);
+		Assert.Contains("game/right-tree/woodpecker [woodpecker] (5.0, 0.5)", look);
 		Assert.Contains("game/pause [pause] (6.2, 4.5)", look);
 		Assert.InRange(game.Get<Transform>("game/balloon1").position.x, -5.39f * 0.85f - 0.2f, -5.39f * 0.85f + 0.2f);
 		Assert.Equal(0.85f, game.Get<Transform>("game/balloon1").localScale.x, 3);
@@ -47,7 +51,7 @@ public class SceneryTests
 		Assert.Equal(-1, game.Get<Transform>("duck").localScale.x);
 
 		game.Open(6);
-		game.Do("send game/woodpecker PlaySound");
+		game.Do("send game/right-tree/woodpecker PlaySound");
 		Assert.Contains("sound: knock", game.log.ToString());
 		Assert.DoesNotContain("[rabbit-normal]", game.Do("wait 16"));
 		Assert.Contains("[rabbit-normal]", game.Do("wait 1"));
