@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Xunit;
 
 public class DeepLinkTests
@@ -7,12 +5,7 @@ public class DeepLinkTests
 	[Fact]
 	public void StartedFromALinkTheDownloadedLevelIsPlayedAtOnce()
 	{
-		var server = AppContext.BaseDirectory;
-		while (!Directory.Exists(Path.Combine(server, "stubs")))
-			server = Path.GetDirectoryName(server.TrimEnd('/'));
-		Environment.SetEnvironmentVariable("WWW_HOST", "file://" + Path.Combine(server, "stubs", "levels-server"));
-		var game = new Game(link: "theon:467e3888-d42e-4d36-9298-b0c9ae90306b");
-		Environment.SetEnvironmentVariable("WWW_HOST", null);
+		var game = Game.Linked("467e3888-d42e-4d36-9298-b0c9ae90306b");
 
 		var look = game.Do("wait 4");
 		Assert.Contains("game/question/text \"5 × 2\"", look);

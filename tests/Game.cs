@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -20,6 +21,18 @@ public class Game
 		com.unity3d.player.UnityPlayer.currentActivity.intentData = link;
 		Engine.Output = log;
 		Player.Start(aspect);
+	}
+
+	// Started from a theon: link to a level of the levels server's stand-in, read over file://
+	public static Game Linked(string levelId)
+	{
+		var server = AppContext.BaseDirectory;
+		while (!Directory.Exists(Path.Combine(server, "stubs")))
+			server = Path.GetDirectoryName(server.TrimEnd('/'));
+		Environment.SetEnvironmentVariable("WWW_HOST", "file://" + Path.Combine(server, "stubs", "levels-server"));
+		var game = new Game(link: "theon:" + levelId);
+		Environment.SetEnvironmentVariable("WWW_HOST", null);
+		return game;
 	}
 
 	public static string NewPrefs()

@@ -46,8 +46,8 @@ public class RulesTests
 	{
 		LevelManager.LoadAllLevels();
 
-		Assert.Equal(10, LevelManager.levels.Count);
-		Assert.Equal(new[] { 0, 1, 2 }, LevelManager.levels.Select(l => l.mode).Distinct().OrderBy(m => m));
+		Assert.Equal(9, LevelManager.levels.Count);
+		Assert.Equal(new[] { 0 }, LevelManager.levels.Select(l => l.mode).Distinct());
 		var level = LevelManager.levels[5];
 		Assert.Equal(new Guid("0a69e88b-4574-48cb-9a6c-e5a2ddce342e"), level.levelId);
 		Assert.True(level.shuffle);
@@ -82,6 +82,6 @@ public class RulesTests
 		Assert.True(first.unlocked && first.completed && first.flawless && !first.ontime && !first.domination);
 		Assert.True(MissionManager.missions[LevelManager.levels[1].levelId].unlocked);
 		Assert.Equal(2, MissionManager.missions.Values.Count(m => m.unlocked));
-		Assert.Equal(10, MissionManager.missions.Count);
+		Assert.Equal(9, MissionManager.missions.Count);
 	}
 }

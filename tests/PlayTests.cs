@@ -147,7 +147,7 @@ public class PlayTests
 	public void NextAfterTheLastLevelShowsAbout()
 	{
 		var game = new Game();
-		game.Open(10);
+		game.Open(9);
 		game.Play(4);
 
 		Assert.Contains("about/tv", game.Do("wait 3", "click success/next", "wait 1"));
@@ -250,8 +250,8 @@ public class PlayTests
 	[Fact]
 	public void AvalancheSpawnsABalloonIntoAFreeSlotEverySecondAndAHalf()
 	{
-		var game = new Game();
-		var look = game.Open(8);
+		var game = Game.Linked("795a77d9-7cae-4e96-b27b-7c0e44bb5c68");
+		var look = game.Do("wait 3.5");
 
 		Assert.Contains("game/question/text \"Pop the even numbers\"", look);
 		Assert.Equal(1, Count(look, @"^game/balloon\d \["));
@@ -269,6 +269,6 @@ public class PlayTests
 	[Fact]
 	public void DragLevelGreets()
 	{
-		Assert.Contains("game/question/text \"Hello, Drag mode!\"", new Game().Open(9));
+		Assert.Contains("game/question/text \"Hello, Drag mode!\"", Game.Linked("606ddd65-6992-46f3-9efe-237c0209ab8d").Do("wait 3.5"));
 	}
 }

@@ -14,7 +14,7 @@ public class StartTests
 		Assert.DoesNotContain("splash", look);
 		Assert.Contains("analytics: session started", game.log.ToString());
 		Assert.Contains("analytics: screen home", game.log.ToString());
-		Assert.Equal(10, LevelManager.levels.Count);
+		Assert.Equal(9, LevelManager.levels.Count);
 		Assert.Equal(new[] { true, false }, MissionManager.missions.Values.Select(m => m.unlocked).Distinct());
 		Assert.True(MissionManager.missions[LevelManager.levels[0].levelId].unlocked);
 	}
