@@ -26,6 +26,13 @@ public class AvalancheMode : BaseMode
         game = GetComponent<GameController>();
     }
 
+    private void OnEnable()
+    {
+        // Spawning stopped when the pause made the game scene inactive: it goes on after the pause
+        if (level != null && ScreenController.IsPauseActive())
+            StartCoroutine("SpawnBalloonCoroutine");
+    }
+
     private int GetLevelCorrectItems(List<Item> items)
     {
         var correctItems = 0;
@@ -81,6 +88,15 @@ public class AvalancheMode : BaseMode
         if (answers.Count == 0)
         {
             isLevelCompleted = true;
+
+            int correctCount = game.progress.GetCorrectCount();
+            bool isFlawless = correctCount == GetLevelCorrectItems(level.items[0].subitems);
+            bool isOnTime = game.progress.GetTimerTime() <= level.awardTime;
+
+            if (correctCount >= level.successLimit)
+                ScreenController.ShowSuccessScreen(isFlawless, isOnTime, isFlawless && isOnTime);
+            else
+                ScreenController.ShowFailureScreen();
             return;
         }
                     
@@ -111,6 +127,12 @@ public class AvalancheMode : BaseMode
             return;
                 
         print("pop!");
+
+        if (answer.correct)
+        {
+            game.progress.IncrementCorrectCount();
+            game.progress.MoveNextStep();
+        }
 
         FreeSlots();
     }   
@@ -156,6 +178,13 @@ public class AvalancheMode : BaseMode
     {
         this.level = level;
         colors.Reset();
+        isLevelCompleted = false;
+        answers.Clear();
+        slots = new bool[SlotsCount];
+
+        // balloons left from an earlier level
+        foreach (var item in balloonsInstances)
+            item.GetComponent<BalloonController>().Hide();
 
         if (level.items[0].shuffle)
             level.items[0].subitems.Shuffle();

@@ -28,6 +28,13 @@ public static class MissionManager
         
             missions.Add(id, mission);
         }
+
+        // levels added after the missions were saved
+        foreach (var level in LevelManager.levels)
+        {
+            if (!missions.ContainsKey(level.levelId))
+                missions.Add(level.levelId, new Mission());
+        }
     }
 
     private static void CreateFirstTimeMissions()

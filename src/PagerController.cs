@@ -16,6 +16,8 @@ public class PagerController : MonoBehaviour
 	{
 		if (pagesObjects != null)
 		{
+			// Undo the old pages' indent
+			transform.Translate(pagesObjects.Length * PageWidth / 2f - 0.18f, 0, 0);
 			for (int i = 1; i < pagesObjects.Length; i++)
 			{
 				Destroy(pagesObjects[i]);
@@ -44,6 +46,7 @@ public class PagerController : MonoBehaviour
 		// Indent from left 0.18 points
 		transform.Translate(-count * PageWidth / 2f + 0.18f, 0, 0);
 
+		currentPage = 0;
 		SetCurrentPage(0);
 	}
 

@@ -26,6 +26,9 @@ public class LevelsTests
 		Assert.Contains("levels/pads/pad9 [levelpad]", look);
 		Assert.DoesNotContain("pad1 ", look);
 		Assert.Contains("levels/pager/page(Clone) [page-on]", look);
+		// pages set anew, fewer than the page shown: the one left is on, in the middle
+		game.Get<PagerController>("levels/pager").SetTotalPages(1);
+		Assert.Contains("levels/pager/page [page-on] (0.0, -3.8)", game.Do("wait 0.1"));
 		Assert.Contains("levels/pads/pad9", game.Do("swipe left", "click levels/pads/pad9", "wait 1"));
 		Assert.Contains("levels/pads/pad1 ", game.Do("swipe right"));
 
@@ -83,5 +86,13 @@ public class RulesTests
 		Assert.True(MissionManager.missions[LevelManager.levels[1].levelId].unlocked);
 		Assert.Equal(2, MissionManager.missions.Values.Count(m => m.unlocked));
 		Assert.Equal(9, MissionManager.missions.Count);
+
+		// saved before the third level was added: the second one, won, unlocks it
+		MissionManager.missions.Remove(LevelManager.levels[2].levelId);
+		MissionManager.SaveMissions();
+		MissionManager.LoadMissions();
+		LevelManager.GotoLevel(1);
+		LevelManager.UnlockNextLevel();
+		Assert.True(MissionManager.missions[LevelManager.levels[2].levelId].unlocked);
 	}
 }

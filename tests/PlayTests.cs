@@ -248,7 +248,7 @@ public class PlayTests
 	}
 
 	[Fact]
-	public void AvalancheSpawnsABalloonIntoAFreeSlotEverySecondAndAHalf()
+	public void AvalancheSpawnsIntoFreeSlotsUntilTheAnswersRunOutAndCountsCorrectPops()
 	{
 		var game = Game.Linked("795a77d9-7cae-4e96-b27b-7c0e44bb5c68");
 		var look = game.Do("wait 3.5");
@@ -264,6 +264,23 @@ public class PlayTests
 		Assert.Equal(4, Count(game.Do("click " + balloons[2]), @"^game/balloon\d \["));
 		Assert.Equal(5, Count(game.Do("wait 1.2"), @"^game/balloon\d \["));
 		Assert.DoesNotContain(game.Get<BalloonController>(balloons[2]).answer.content, texts);
+
+		// restarted: the balloons shown go, and the level's answers spawn anew
+		look = game.Do("click game/pause", "wait 0.5", "click pause/restart", "wait 0.5");
+		Assert.Equal(0, Count(look, @"^game/balloon\d \["));
+		Assert.Equal(1, Count(game.Do("wait 1.2"), @"^game/balloon\d \["));
+
+		// popped as they spawn until the answers run out: each correct pop is a step, and the level is won
+		for (int i = 0; i < 11; i++)
+		{
+			game.Answer(true);
+			game.Answer(false);
+			game.Do("wait 1.2");
+		}
+		// the restart's first step, then one for each of the five correct answers
+		Assert.Equal(5, game.Get<ProgressController>("game/progress").GetCurrentStep());
+		Assert.Contains("success/awards/flawless", game.Do("wait 3"));
+		Assert.Equal(1, Count(game.Do("click success/replay", "wait 3.5"), @"^game/balloon\d \["));
 	}
 
 	[Fact]
