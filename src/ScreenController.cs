@@ -112,7 +112,6 @@ public class ScreenController : MonoBehaviour
 		
 		if (!transition.inTransition)
 		{
-			transition = screenStack.Peek().GetComponent<BaseTransition>();
 			transition.Hide();
 			yield return new WaitForSeconds(transition.hideTime);
 
@@ -147,9 +146,9 @@ public class ScreenController : MonoBehaviour
 		
 		switch (level.mode)
 		{
-		case 0: mode = gameScreen.GetComponent<NormalMode>();		break;
-		case 1: mode = gameScreen.GetComponent<AvalancheMode>();	break;
-		case 2: mode = gameScreen.GetComponent<DragMode>();			break;
+		case LevelMode.Normal: mode = gameScreen.GetComponent<NormalMode>();		break;
+		case LevelMode.Avalanche: mode = gameScreen.GetComponent<AvalancheMode>();	break;
+		case LevelMode.Drag: mode = gameScreen.GetComponent<DragMode>();			break;
 		default: Debug.LogError("Invalid level mode: " + level.mode); break;
 		}
 		
@@ -225,9 +224,9 @@ public class ScreenController : MonoBehaviour
 			
 			switch (level.mode)
 			{
-			case 0: mode = gameScreen.GetComponent<NormalMode>();		break;
-			case 1: mode = gameScreen.GetComponent<AvalancheMode>();	break;
-			case 2: mode = gameScreen.GetComponent<DragMode>();			break;
+			case LevelMode.Normal: mode = gameScreen.GetComponent<NormalMode>();		break;
+			case LevelMode.Avalanche: mode = gameScreen.GetComponent<AvalancheMode>();	break;
+			case LevelMode.Drag: mode = gameScreen.GetComponent<DragMode>();			break;
 			default: Debug.LogError("Invalid level mode: " + level.mode); break;
 			}
 			
