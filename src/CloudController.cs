@@ -23,8 +23,8 @@ public class CloudController : MonoBehaviour
         var height = cam.orthographicSize;
         var width = cam.aspect * height;
 
-        leftEdge = width + cloudWidth;
-        rightEdge = -width - cloudWidth;
+        rightEdge = width + cloudWidth;
+        leftEdge = -width - cloudWidth;
         currentSpeed = speed;
     }
 
@@ -35,20 +35,20 @@ public class CloudController : MonoBehaviour
         position.x += currentSpeed;
 
         // limit by right edge
-        if (position.x > 0 && position.x >= leftEdge)
-        {
-            if (mode == SlideOffScreenMode.ChangeDirection)
-                currentSpeed = -currentSpeed;
-            else
-                position.x = rightEdge;
-        }
-        // limit by left edge
-        else if (position.x < 0 && position.x <= rightEdge)
+        if (position.x > 0 && position.x >= rightEdge)
         {
             if (mode == SlideOffScreenMode.ChangeDirection)
                 currentSpeed = -currentSpeed;
             else
                 position.x = leftEdge;
+        }
+        // limit by left edge
+        else if (position.x < 0 && position.x <= leftEdge)
+        {
+            if (mode == SlideOffScreenMode.ChangeDirection)
+                currentSpeed = -currentSpeed;
+            else
+                position.x = rightEdge;
         }
 
         transform.position = position;

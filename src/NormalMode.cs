@@ -210,9 +210,9 @@ public class NormalMode : BaseMode
 
 	void  LoadNextQuestion()
 	{
-		int correct = currentQuestion - game.progress.GetCorrectCount() + 1;
+		int mistakes = currentQuestion - game.progress.GetCorrectCount() + 1;
 		int limit = level.items.Count - level.successLimit;
-		bool gameOverByLimit = correct > limit;
+		bool gameOverByLimit = mistakes > limit;
 		bool canMakeMistake = currentQuestion < level.items.Count - 1;
 		
 		if (gameOverByLimit)
