@@ -14,9 +14,9 @@ public class AvalancheMode : BaseMode
     private BalloonColorHelper colors = new BalloonColorHelper();
 
     private bool[] slots = new bool[SlotsCount];
-    private Vector3[] positions = new Vector3[] { new Vector3(-6.39f, -0.0f, 0.0f), 
-        new Vector3(-3.17f, -0.0f, 0.0f), new Vector3(0.0f, -0.0f, 0.0f),
-        new Vector3(3.35f, -0.0f, 0.0f), new Vector3(6.5f, -0.0f, 0.0f) };   
+    private Vector3[] positions = new Vector3[] { new Vector3(-6.39f, 0.0f, 0.0f), 
+        new Vector3(-3.17f, 0.0f, 0.0f), new Vector3(0.0f, 0.0f, 0.0f),
+        new Vector3(3.35f, 0.0f, 0.0f), new Vector3(6.5f, 0.0f, 0.0f) };   
     private Queue<Item> answers = new Queue<Item>();
 
     public GameObject[] balloonsInstances = new GameObject[SlotsCount];

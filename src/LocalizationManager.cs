@@ -17,9 +17,6 @@ public static class LocalizationManager
         if (string.IsNullOrEmpty(text))
             return string.Empty;
 
-        var resultA = text.Replace(MultiplicationDefault, MultiplicationCurrent);
-        var resultB = resultA.Replace(DivisionDefault, DivisionCurrent);
-
-        return resultB;
+        return text.Replace(MultiplicationDefault, MultiplicationCurrent).Replace(DivisionDefault, DivisionCurrent);
     }
 }

@@ -28,8 +28,7 @@ public class MuteController : MonoBehaviour
 
 	public void OnClick()
 	{
-		bool tmp = true;
-		AudioListener.pause ^= tmp;
+		AudioListener.pause = !AudioListener.pause;
 		PlayerPrefs.SetInt(DisabledSound, AudioListener.pause ? 1 : 0);
 
 		icon.sprite = AudioListener.pause ? disabledSprite : enabledSprite;
